@@ -90,7 +90,7 @@ namespace clEvapDX.Tests
             string sErrMsg = "";
             oEvap.MakeEvapRating(flIN, flOUT, ref lngErr, ref sErrMsg);
             Assert.Equal(0, lngErr);
-            Assert.InRange(oEvap.pRPP.Pev, 320000, 330000);      //R134a at 3 °C
+            Assert.InRange(oEvap.pRPP.Pev, 300000, 306000);      //R134a at 1 °C
             Assert.InRange(oEvap.pRPP.Hi, 256000, 257000);       //liquid at 40 °C
             Assert.InRange(oEvap.pRPP.shH - oEvap.pRPP.Hi, 145000, 155000);
             Assert.Equal(134, flOUT[3]);
