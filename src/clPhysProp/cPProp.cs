@@ -16,7 +16,7 @@ namespace clPhysProp
         /// </summary>
         public void SetWorkingFolderPPLIB(string sPath, ref long lngErr, ref string sErrMsg, string sDrive = "")
         {
-            cPPLib.SetWorkingFolder(string.IsNullOrEmpty(sDrive) ? sPath : System.IO.Path.Combine(sDrive, sPath));
+            cPPLib.SetWorkingFolder(sDrive + sPath);
         }
 
         /// <summary>
