@@ -70,6 +70,8 @@ Show("LMTD", flOUT[77], "K");
 Show("internal area", flOUT[7], "m²");
 Show("external area", flOUT[221], "m²");
 Show("superheating zone length", flOUT[18], "m");
+Show("refrigerant outlet temperature", flOUT[81], "°C");
+Show("brine freezing point", flOUT[223], "°C");
 Show("brine crossflow velocity", flOUT[230], "m/s");
 Show("shell pressure drop", flOUT[45], "Pa");
 Show("refrigerant pressure drop", flOUT[64], "Pa");

@@ -113,6 +113,8 @@ namespace clEvapDX.Tests
             Assert.InRange(flOUT[78], 500, 3000);                //U W/(m²K)
             Assert.InRange(flOUT[45], 5000, 100000);             //shell pressure drop Pa
             Assert.InRange(flOUT[64], 1000, 150000);             //refrigerant pressure drop Pa
+            Assert.Equal(flOUT[74] + flIN[19], flOUT[81], 3);    //refrigerant outlet: dew + superheat
+            Assert.Equal(0, flOUT[223]);                         //freezing point of water
 
             //More capacity for the same water: a lower dew temperature
             flIN[11] = 110000;

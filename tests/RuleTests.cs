@@ -32,6 +32,8 @@ namespace clEvapDX.Tests
             Assert.Equal(1, cUtilTherm.Get_TFactor(0, 20, 15, 10, 15, ref lngErr, ref sErrMsg));
             //R = 1, P = 0.5: F = 0.80 (Bowman, Mueller and Nagle chart)
             Assert.Equal(0.802, cUtilTherm.Get_TFactor(1, 20, 15, 10, 15, ref lngErr, ref sErrMsg), 3);
+            //Configuration 3, two shells in series: P1 = P/(2 - P) = 1/3, F = 0.957, above the one shell's
+            Assert.Equal(0.957, cUtilTherm.Get_TFactor(3, 20, 15, 10, 15, ref lngErr, ref sErrMsg), 3);
             Assert.Equal(0, lngErr);
             cUtilTherm.Get_TFactor(3, 20, 10, 10, 20, ref lngErr, ref sErrMsg);
             Assert.Contains("W5015", sErrMsg);
@@ -103,10 +105,10 @@ namespace clEvapDX.Tests
             cShell.Get_GeoDataSh(tTube, tBaffle, tModel, tShell, ref lngErr, ref sErrMsg);
             double[] adblH = new double[2];
             double[] adblDp = new double[2];
+            CDpData Dp = new CDpData { CorrectiveFactor = 1 };
             for (int i = 0; i < 2; i++)
             {
                 cFluidPP wPP = new cFluidPP();
-                CDpData Dp = new CDpData { CorrectiveFactor = 1 };
                 adblH[i] = cShell.Get_HTCsh(0, 0.005 * (i + 1), 1, wPP, 9.5, 6, 1, 0, false, tTube, tShell, tModel, tBaffle, new cHTCData(), ref lngErr, ref sErrMsg);
                 CDp.Get_DPSHELL(0, 0.005 * (i + 1), 1, wPP, 9.5, 6, 1, 1, 0, false, tTube, tShell, tModel, tBaffle, new cNozzle { Din = 0.065, Dout = 0.065 }, Dp, ref lngErr, ref sErrMsg);
                 adblDp[i] = Dp.Total;
@@ -114,6 +116,13 @@ namespace clEvapDX.Tests
             Assert.Equal(0, lngErr);
             Assert.InRange(adblH[1] / adblH[0], 1.45, 1.6);      //Zukauskas: Re^0.6
             Assert.InRange(adblDp[1] / adblDp[0], 3.2, 4.0);     //Bell-Delaware: about G^1.8
+            //Both end zones 2·ΔPbi·(1 + Ntcw/Ntcc)·Rb·(Lbc/Lbe)^1.8 against the crossflow ΔPbi·(NB - 1)·Rb·Rl
+            cGeoData tGeo = tModel.tGeo;
+            double dblSL = tShell.Ltp * System.Math.Sqrt(3) / 2;
+            double dblNtcc = tShell.Dsi * (1 - 2 * tBaffle.Bc) / dblSL;
+            double dblNtcw = 0.8 / dblSL * (tShell.Dsi * tBaffle.Bc - (tShell.Dsi - tGeo.Dctl) / 2);
+            double dblRl = System.Math.Exp(-1.33 * (1 + tGeo.rs) * System.Math.Pow(tGeo.rlm, 0.8 - 0.15 * (1 + tGeo.rs)));
+            Assert.Equal(2 * (1 + dblNtcw / dblNtcc) * System.Math.Pow(tBaffle.Lbc / tGeo.Lbe, 1.8) / ((tBaffle.NB - 1) * dblRl), Dp.ShellE / Dp.ShellC, 4);
             cShell.Get_HTCsh(1, 0.005, 1, new cFluidPP(), 9.5, 6, 1, 0, false, tTube, tShell, tModel, tBaffle, new cHTCData(), ref lngErr, ref sErrMsg);
             Assert.Contains("W5010", sErrMsg);
             cBUNDLEGeo.Get_Pitchs(5, 0.0127, 0, 0, ref lngErr, ref sErrMsg);

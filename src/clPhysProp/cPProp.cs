@@ -84,6 +84,7 @@ namespace clPhysProp
 
             double dblPout = tRPP.Pev - Math.Max(dblDPvap, 0) - Math.Max(dblDPsuph, 0);
             double dblTout = dblTdew + dblDTsuph;
+            tRPP.To = dblTout;
             tRPP.shH = GetOnePP("HV", dblTout, dblPout, 1, shRef, ref lngErr, ref sErrMsg);
             tRPP.shROV = GetOnePP("DenV", dblTout, dblPout, 1, shRef, ref lngErr, ref sErrMsg);
             tRPP.shMUV = GetOnePP("ViscV", dblTout, dblPout, 1, shRef, ref lngErr, ref sErrMsg) / 1000;

@@ -17,7 +17,7 @@ namespace clShell
 
         /// <summary>
         /// Shell-side pressure drop [Pa], equation 0: the Bell-Delaware method (Taborek, HEDH 3.3.5): crossflow ShellC,
-        /// end zones ShellE, windows ShellW, pass turns Bend (one window loss a turn); brine nozzles with one velocity head
+        /// end zones ShellE, windows ShellW (laminar form below Re 100), pass turns Bend (one window loss a turn); brine nozzles with one velocity head
         /// at the inlet and half of one at the outlet. Shell and Total are multiplied by Dp.CorrectiveFactor.
         /// </summary>
         public static void Get_DPSHELL(int iEq, double dblVFR, double dblCode, cFluidPP wPP, double dblTbulk, double dblTwall, int iShells, double dblNPasses, double dblTubeDisposition, bool boFinned,
@@ -40,10 +40,11 @@ namespace clShell
             double dblRb = oCF.rss >= 0.5 ? 1 : Math.Exp(-(boTurbulent ? 3.7 : 4.5) * tGeo.Fsbp * (1 - Math.Pow(2 * oCF.rss, 1.0 / 3)));
             double dblRs = 2 * Math.Pow(tBaffle.Lbc / tGeo.Lbe, boTurbulent ? 1.8 : 1.0);
             double dblGw = dblRO * dblVFR / Math.Sqrt(tGeo.Sm * tGeo.Sw);
-            double dblDPwi = (2 + 0.6 * oCF.Ntcw) * Math.Pow(dblGw, 2) / (2 * dblRO);
+            double dblDPwi = boTurbulent ? (2 + 0.6 * oCF.Ntcw) * Math.Pow(dblGw, 2) / (2 * dblRO)
+                : 26 * wPP.MUL * dblGw / dblRO * (oCF.Ntcw / (tShell.Ltp - tGeo.Do) + tBaffle.Lbc / Math.Pow(tGeo.Dw, 2)) + Math.Pow(dblGw, 2) / dblRO;
 
             Dp.ShellC = dblDPbi * (tBaffle.NB - 1) * dblRb * dblRl;
-            Dp.ShellE = 2 * dblDPbi * (1 + oCF.Ntcw / oCF.Ntcc) * dblRb * dblRs;
+            Dp.ShellE = dblDPbi * (1 + oCF.Ntcw / oCF.Ntcc) * dblRb * dblRs;
             Dp.ShellW = tBaffle.NB * dblDPwi * dblRl;
             Dp.Bend = (dblNPasses - 1) * dblDPwi * dblRl;
 

@@ -55,6 +55,7 @@ namespace clShell
             double dblThetaDs = 2 * Math.Acos(1 - 2 * tBaffle.Bc);
             double dblSwg = Math.Pow(dblDsi, 2) / 8 * (dblThetaDs - Math.Sin(dblThetaDs));
             tGeo.Sw = dblSwg - tModel.NTT * dblFw * Math.PI * Math.Pow(tGeo.Do, 2) / 4;
+            tGeo.Dw = 4 * tGeo.Sw / (Math.PI * tGeo.Do * tModel.NTT * dblFw + dblDsi * dblThetaDs / 2);
             double dblSsb = Math.PI * dblDsi * tBaffle.Lsb / 2 * (1 - dblThetaDs / (2 * Math.PI));
             double dblStb = Math.PI / 4 * (Math.Pow(tGeo.Do + tBaffle.Ltb, 2) - Math.Pow(tGeo.Do, 2)) * tModel.NTT * (1 - dblFw);
             tGeo.rs = dblSsb / (dblSsb + dblStb);
@@ -72,7 +73,7 @@ namespace clShell
         /// Shell-side heat transfer coefficient [W/(m²·K)] referred to the tube outer surface SextM. Equation 0:
         /// Zukauskas' tube-bank correlation Nu = C·Re^m·Pr^0.36·(Pr/Prw)^0.25 (wall correction at Twall), times the
         /// Bell-Delaware corrections (Taborek) for the baffle window Jc (into Lq_Jw), leakage Jl, bypass Jb, end spacing Js
-        /// and laminar flow Jr (their product into Lq_Jtot). For a library brine it fills wPP at Tbulk.
+        /// and laminar flow Jr (up to Re 20, then linear to 1 at Re 100) (their product into Lq_Jtot). For a library brine it fills wPP at Tbulk.
         /// </summary>
         public static double Get_HTCsh(int iEq, double dblVFR, double dblCode, cFluidPP wPP, double dblTbulk, double dblTwall, double dblNPasses, int iTubeDisposition, bool boFinned,
                                        cTUBEData tTube, cSHELLData tShell, cBUNDLEData tModel, cBAFFLEData tBaffle, cHTCData tHTC, ref long lngErr, ref string sErrMsg)
@@ -99,7 +100,8 @@ namespace clShell
             double dblN = oCF.Re < 100 ? 1.0 / 3 : 0.6;
             double dblLbeRatio = tGeo.Lbe / tBaffle.Lbc;
             double dblJs = (tBaffle.NB - 1 + 2 * Math.Pow(dblLbeRatio, 1 - dblN)) / (tBaffle.NB - 1 + 2 * dblLbeRatio);
-            double dblJr = oCF.Re < 100 ? Math.Min(1, Math.Pow(10 / ((oCF.Ntcc + oCF.Ntcw) * (tBaffle.NB + 1)), 0.18)) : 1;
+            double dblJr20 = Math.Min(1, Math.Pow(10 / ((oCF.Ntcc + oCF.Ntcw) * (tBaffle.NB + 1)), 0.18));
+            double dblJr = oCF.Re <= 20 ? dblJr20 : (oCF.Re < 100 ? dblJr20 + (20 - oCF.Re) / 80 * (dblJr20 - 1) : 1);
             tHTC.Lq_Jw = dblJc;
             tHTC.Lq_Jtot = dblJc * dblJl * dblJb * dblJs * dblJr;
             return dblNu * wPP.CTL / tGeo.Do * tHTC.Lq_Jtot * Math.PI * tGeo.Do / tTube.SextM;

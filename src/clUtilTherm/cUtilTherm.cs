@@ -68,7 +68,9 @@ namespace clUtilTherm
 
         /// <summary>
         /// LMTD correction factor F: 1 for the configurations 0 and 2 (equal passes), else the
-        /// one-shell-pass / two-tube-pass formula (Bowman, Mueller and Nagle) in R and P
+        /// one-shell-pass / two-tube-pass formula (Bowman, Mueller and Nagle) in R and P; for configuration 3 (two brine
+        /// passes) that formula at the P1 of one of two shells in series: X = ((1 - P·R)/(1 - P))^(1/2),
+        /// P1 = (X - 1)/(X - R), and P1 = P/(2 - P) when R = 1
         /// </summary>
         public static double Get_TFactor(int iConfiguration, double dblTwIn, double dblTwOut, double dblTrIn, double dblTrOut, ref long lngErr, ref string sErrMsg)
         {
@@ -79,6 +81,11 @@ namespace clUtilTherm
             //Taken from the brine side: P its effectiveness, R the refrigerant's temperature change over the brine's
             double P = (dblTwIn - dblTwOut) / (dblTwIn - dblTrIn);
             double R = Math.Abs(dblTrOut - dblTrIn) / (dblTwIn - dblTwOut);
+            if (iConfiguration == 3)
+            {
+                double X = Math.Sqrt((1 - P * R) / (1 - P));
+                P = Math.Abs(R - 1) < 1E-6 ? P / (2 - P) : (X - 1) / (X - R);
+            }
             double S = Math.Sqrt(R * R + 1);
             double dblF;
             if (Math.Abs(R - 1) < 1E-6)
