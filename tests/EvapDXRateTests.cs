@@ -116,11 +116,13 @@ namespace clEvapDX.Tests
             Assert.Equal(flOUT[74] + flIN[19], flOUT[81], 3);    //refrigerant outlet: dew + superheat
             Assert.Equal(0, flOUT[223]);                         //freezing point of water
 
-            //More capacity for the same water: a lower dew temperature
+            //More capacity for the same water: a lower dew temperature; a vapour velocity below the given minimum warns
             flIN[11] = 110000;
+            flCheckValue[6] = 20;
             float[] flOUT2 = Chiller.Rate(oEvap, flIN, flCheckValue, ref lngErr, ref sErrMsg);
             Assert.Equal(0, lngErr);
             Assert.True(flOUT2[74] < flOUT[74] - 0.1);
+            Assert.Contains("W0575", sErrMsg);
         }
 
         [Fact]

@@ -50,6 +50,9 @@ namespace clEvapDX.Tests
             //The dew temperature that gives back the LMTD of a known case, counter-current, no glide
             double dblLMTD = cUtilTherm.CalcLMTD(12 - 3, 7 - 3, ref lngErr, ref sErrMsg);
             Assert.Equal(3, cUtilTherm.CalcTdew_Evap(dblLMTD * 1000, 1000, 12, 7, 0, 0, true), 4);
+            //A blend starting 3 K below its dew temperature: counter-current, the dew end may lie above the brine outlet
+            dblLMTD = cUtilTherm.CalcLMTD(12 - 8, 7 - 5, ref lngErr, ref sErrMsg);
+            Assert.Equal(8, cUtilTherm.CalcTdew_Evap(dblLMTD * 1000, 1000, 12, 7, 8, 5, true), 4);
         }
 
         [Fact]
@@ -78,6 +81,16 @@ namespace clEvapDX.Tests
             oPP.GetOnePP("DenL", 70, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
             Assert.Equal(500000, lngErr);
             Assert.Contains("W5002", sErrMsg);
+            //A blend: bubble (x = 0) and dew (x = 1) saturation differ by its glide
+            string sFolder = System.IO.Directory.CreateTempSubdirectory().FullName;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(sFolder, "407.txt"), "T PL PV\n-10 300000 200000\n0 400000 300000\n");
+            oPP.SetWorkingFolderPPLIB(sFolder, ref lngErr, ref sErrMsg);
+            oPP.SetFluidPPLib(407, 0, 2, ref lngErr, ref sErrMsg);
+            Assert.Equal(400000, oPP.GetOnePP("Psat", 0, -1E+35f, 0, 2, ref lngErr, ref sErrMsg), 3);
+            Assert.Equal(300000, oPP.GetOnePP("Psat", 0, -1E+35f, 1, 2, ref lngErr, ref sErrMsg), 3);
+            Assert.Equal(-10, oPP.GetOnePP("Tsat", -1E+35f, 300000, 0, 2, ref lngErr, ref sErrMsg), 3);
+            Assert.Equal(0, oPP.GetOnePP("Tsat", -1E+35f, 300000, 1, 2, ref lngErr, ref sErrMsg), 3);
+            Chiller.NewEvap();
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace clPhysProp
         public double GetOnePP(string sProp, double dblT, double dblP, double dblX, short shSide, ref long lngErr, ref string sErrMsg)
         {
             double dblValue;
-            if (cPPLib.GetProp(sProp, dblT, dblP, shSide, out dblValue) != cPPLib.OK)
+            if (cPPLib.GetProp(sProp, dblT, dblP, dblX, shSide, out dblValue) != cPPLib.OK)
             {
                 lngErr = 500000;
                 string sAt = dblT > -1E+30 ? "T = " + dblT.ToString("0.00", CultureInfo.InvariantCulture) + " °C" : "";

@@ -112,7 +112,7 @@ namespace clUtilTherm
         {
             double dblGlide = dblTstart - dblTdew;
             double dblLMTD = dblQperA / dblU;
-            double dblHigh = Math.Min(dblWTi, dblWTo) - Math.Max(dblGlide, 0) - 1E-6;
+            double dblHigh = (boCC ? Math.Min(dblWTi, dblWTo - dblGlide) : Math.Min(dblWTi - dblGlide, dblWTo)) - 1E-6;
             double dblLow = dblHigh - 100;
             for (int i = 0; i < 60; i++)
             {

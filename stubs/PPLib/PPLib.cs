@@ -2,6 +2,8 @@
 // It does the real work from data: each fluid is a file <code>.txt in the working folder
 // (a saturation table against T for a refrigerant, a liquid table against T for a brine,
 // plus the critical temperature Tcrt or the freezing point FP), interpolated linearly in T.
+// A blend gives its bubble and dew pressures as columns PL and PV instead of P; its saturation
+// temperature and pressure at a quality x lie linearly between the bubble (x = 0) and dew (x = 1) ones.
 // Units as the files give them: T °C, P Pa, density kg/m³, enthalpy J/kg, cp J/(kg·K),
 // viscosity mPa·s, conductivity W/(m·K). No extrapolation: outside the table is an error.
 using System;
@@ -53,9 +55,9 @@ namespace PPLib
 
         /// <summary>
         /// One property of the side's fluid at T (°C) or P (Pa); a value below -1E+30 is "not given".
-        /// Both given with T above Tsat(P): superheated vapour.
+        /// Both given with T above Tsat(P): superheated vapour. dblX: the quality of a blend's saturation.
         /// </summary>
-        public static int GetProp(string sProp, double dblT, double dblP, short shSide, out double dblValue)
+        public static int GetProp(string sProp, double dblT, double dblP, double dblX, short shSide, out double dblValue)
         {
             dblValue = -1E+35;
             if (!oSides.TryGetValue(shSide, out cFluidTable oTable)) { return UNKNOWN_FLUID; }
@@ -63,10 +65,10 @@ namespace PPLib
             dblValue = -1E+35;
             bool boT = dblT > -1E+30;
             bool boP = dblP > -1E+30;
-            double dblTsat = boP ? SatTemperature(oTable, dblP) : dblT;
+            double dblTsat = boP ? AtQuality(oTable, dblX, s => SatTemperature(oTable, s, dblP)) : dblT;
             if (double.IsNaN(dblTsat)) { return OUT_OF_RANGE; }
             if (sProp == "Tsat") { dblValue = dblTsat; return OK; }
-            if (sProp == "Psat") { dblValue = Math.Exp(Interpolate(oTable, "P", dblT, true)); return Check(ref dblValue); }
+            if (sProp == "Psat") { dblValue = Math.Exp(AtQuality(oTable, dblX, s => Interpolate(oTable, s, dblT, true))); return Check(ref dblValue); }
             double dblTx = boT ? dblT : dblTsat;
             bool boSuperheated = boT && boP && sProp.EndsWith("V") && dblT > dblTsat;
             if (boSuperheated) { dblTx = dblTsat; }
@@ -105,10 +107,16 @@ namespace PPLib
             return double.NaN;
         }
 
-        // The T whose ln Psat, interpolated linearly in T, is ln P; NaN outside the table.
-        private static double SatTemperature(cFluidTable oTable, double dblP)
+        // f of the pressure column P, or for a blend f of PL and PV weighted by the quality
+        private static double AtQuality(cFluidTable oTable, double dblX, Func<string, double> f)
         {
-            int iCol = Array.IndexOf(oTable.Columns, "P");
+            return Array.IndexOf(oTable.Columns, "P") >= 0 ? f("P") : (1 - dblX) * f("PL") + dblX * f("PV");
+        }
+
+        // The T whose ln Psat (column sColumn), interpolated linearly in T, is ln P; NaN outside the table.
+        private static double SatTemperature(cFluidTable oTable, string sColumn, double dblP)
+        {
+            int iCol = Array.IndexOf(oTable.Columns, sColumn);
             if (iCol < 0 || dblP <= 0) { return double.NaN; }
             double dblLnP = Math.Log(dblP);
             for (int i = 1; i < oTable.Rows.Count; i++)

@@ -374,6 +374,7 @@ namespace clEvapDX
                 tTFlag.DPsuph = flIN[33];//DPSh
                 tShFlag.TubeDisposition = Check_Geometry_Angle(tShFlag.HTCsh, System.Convert.ToDouble(flIN[51]), "W0540", ref lngErr, ref sErrMsg);//For Zukauskas and Amalfi allows only the classical angles (0 and 4, 2 and 6), the angle b.w. cross flow and the line connecting the nearest tube centers is 0,45,90
                 if (lngErr > 0){ return; }
+                tShFlag.UTube = System.Convert.ToInt16(flIN[52]);
                 clShell.cShell.AssignModelData(tModel, flIN);
                 tNozzle.Din = flIN[37];
                 tNozzle.Dout = flIN[38];
@@ -437,7 +438,7 @@ namespace clEvapDX
                 }
 
                 double fct = 1.25;
-                dblVmin = flCheckValue[6];
+                dblVminChk = flCheckValue[6];
 				dblTratio1 = fct * flCheckValue[7];
                 if (dblTratio1 < 0){dblTratio1 = 20;}
 
