@@ -90,7 +90,7 @@ namespace clEvapDX.Tests
             Assert.Equal(300000, oPP.GetOnePP("Psat", 0, -1E+35f, 1, 2, ref lngErr, ref sErrMsg), 3);
             Assert.Equal(-10, oPP.GetOnePP("Tsat", -1E+35f, 300000, 0, 2, ref lngErr, ref sErrMsg), 3);
             Assert.Equal(0, oPP.GetOnePP("Tsat", -1E+35f, 300000, 1, 2, ref lngErr, ref sErrMsg), 3);
-            Chiller.NewEvap();
+            System.IO.Directory.Delete(sFolder, true);
         }
 
         [Fact]
