@@ -158,8 +158,6 @@ namespace clEvapDX
                                                 double rDTsuph, double rTCbub, float[] flCHK, bool boCounterCurrent, ref long lngErr, ref string sErrMsg) 
         {
             double dblDeltaModel = 5;
-            float flDTsubcMin = flCHK[10];
-            float flDTsubcMax = flCHK[11];
 
             //Hot and cold T
             if (wTi <= wTo)

@@ -290,7 +290,6 @@ namespace clEvapDX
                 double dblRMFRminRatio = flCheckValue[0];
                 double dblRMFRmaxRatio = flCheckValue[1];
                 dblZMAX = flCheckValue[2];
-				double dblTratio = flCheckValue[3];
                 dblMaxXdew = flCheckValue[4];
                 dblDpShellChk1 = flCheckValue[23];
                 dblDpShellChk2 = flCheckValue[25];

@@ -26,10 +26,8 @@ namespace clEvapDX
             double flGT3;
             double flHWout = -1E+35f;
             double flHGout = -1E+35f;
-            double flTmidRef = -1E+35f;
             double flPinx = -1E+35f;
             double flXi = -1E+35f;
-            double flQi = -1E+35f;
             double flDp0 = -1E+35f;
             double flHi = -1E+35f;
             double dblXdiMIN = 0.05;
@@ -40,7 +38,6 @@ namespace clEvapDX
             dpRD1 = CDistDataF.D;
             dpRD2 = CDistDataS.D;
             dpRD3 = CDistDataT.D;
-            double tev = tRPP.Pev;
             flPinx = tRPP.PevReal;
             flXi = tRPP.Xstart;
             flDp0 = DpRef[0];

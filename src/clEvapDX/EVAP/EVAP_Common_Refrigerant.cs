@@ -18,8 +18,6 @@ namespace clEvapDX
             cHTCData oHTCo = new cHTCData();
             double[] adblDp = new double[11];
             double dblV = -1E+35f;
-            double dblRMFRev = -1E+35f;
-            double dblRGev = -1E+35f;
             double dblDPshInTube = -1E+35f;
             double dblQsh = -1E+35f;
             double dblQmt = -1E+35f;
@@ -28,28 +26,17 @@ namespace clEvapDX
             double dblLMTD_V1 = -1E+35f;
             double dblPev = -1E+35f;
             double dblPevNew = -1E+35f;
-            double dblTavg = -1E+35f;
-            double dblHi = -1E+35f;
             double dblHsh = -1E+35f;
             double dblHv_1 = -1E+35f;
             double dblHsh_1 = -1E+35f;
             double dblTs1 = -1E+35f;
-            double dblX0 = -1E+35f;
             double dblXsh = 0.0;
-            double dblX1 = -1E+35f;
             double dblPchSH = -1E+35f;
-            double dblMWvap = -1E+35f;
             double dblTchS = -1E+35f;
             double dblPstartDist = -1E+35f;
             double dblPx = -1E+35f;
-            double dblpU0t = -1E+35f;
-            double dblROL_SH = -1E+35f;
-            double dblCPL_SH = -1E+35f;
-            double dblCTL_SH = -1E+35f;
-            double dblMUL_SH = -1E+35f;
             double dblCg = -1E+35f;
             double dblMTube_rg_iter = -1E+35f;
-            int iCont = -1;
             string sMyName = "Calc_SH";
             lngErr = 0;
             try
