@@ -64,7 +64,7 @@ namespace clEvapDX
         public static void AssignOilCoeff (float[] flIN, CCFCoeff cCoeffOil, ref long lngErr, ref string  sErrMsg)
         {
             int intI = -1;
-            string sDyn = "AssignOilCoeff";
+            string sMyName = "AssignOilCoeff";
 
             try
             {
@@ -79,7 +79,7 @@ namespace clEvapDX
                 }
             } catch (Exception ex)
             {
-                cExceptions.ManageError(sDyn, ex, ref lngErr, ref sErrMsg);
+                cExceptions.ManageError(sMyName, ex, ref lngErr, ref sErrMsg);
             }
 
         }
@@ -93,7 +93,7 @@ namespace clEvapDX
         public static void AssignDistCoeff(float[] flIN, CCFCoeff cCoeffDist, ref long lngErr, ref string sErrMsg)
         {
             int intI = -1;
-            string sDyn = "AssignDistCoeff";
+            string sMyName = "AssignDistCoeff";
 
             try
             {
@@ -107,7 +107,7 @@ namespace clEvapDX
             }
             catch (Exception ex)
             {
-                cExceptions.ManageError(sDyn, ex, ref lngErr, ref sErrMsg);
+                cExceptions.ManageError(sMyName, ex, ref lngErr, ref sErrMsg);
             }
         }
 

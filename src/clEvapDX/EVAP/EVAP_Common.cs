@@ -38,10 +38,10 @@ namespace clEvapDX
 			double dblReturn = -1E+35f;
 			int iM = 1;
             double[] adblRoCp = new double[1];
-            float flTdummy;
+            float flTmean;
             float flTx;
             int iLoops = 50;
-            double flTDellaMax = 0.1;
+            double dblTDeltaMax = 0.1;
             try{
 				lngErr = 0;
 				if (boEvap == false){
@@ -54,7 +54,7 @@ namespace clEvapDX
 							dblReturn = flTo + iM * flCC/(flLFR * flRO * flCP);
 						}else{
 							flTx = flTo;
-							flTdummy = flTx;
+							flTmean = flTx;
 							do {
 								iCont++;
 								try{
@@ -65,11 +65,11 @@ namespace clEvapDX
 									cExceptions.ManageError(sMyName, exc, ref lngErr, ref sErrMsg);
 								}
 								dblReturn = flTo + iM * flCC/(flLFR * flRO * flCP);
-								flTdummy = (float)(dblReturn + flTo) / 2F;
-								if (Math.Abs(flTdummy - flTx) < flTDellaMax){
+								flTmean = (float)(dblReturn + flTo) / 2F;
+								if (Math.Abs(flTmean - flTx) < dblTDeltaMax){
 									boExit = true;
 								}
-								flTx = flTdummy;
+								flTx = flTmean;
 							} while ((!boExit) && (iCont <= iLoops));
 							if (iCont > iLoops){
 								sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0032");
@@ -83,18 +83,18 @@ namespace clEvapDX
 							boExit = false;
 							iCont = 0;
 							flTx = flTi;
-							flTdummy = flTx;
+							flTmean = flTx;
 							do {
 								iCont++;
 								oPPClc.CalcSPh(iCode, flTx, ref adblRoCp, sSide, ref lngErr, ref sErrMsg);
 								flRO = Convert.ToSingle(adblRoCp[0]);
 								flCP = Convert.ToSingle(adblRoCp[1]);
 								dblReturn = flTi - iM * flCC/(flLFR * flRO * flCP);
-								flTdummy = (float)(flTi + dblReturn) / 2F;
-								if (Math.Abs(flTdummy - flTx) < flTDellaMax){
+								flTmean = (float)(flTi + dblReturn) / 2F;
+								if (Math.Abs(flTmean - flTx) < dblTDeltaMax){
 									boExit = true;
 								}
-								flTx = flTdummy;
+								flTx = flTmean;
 							} while ((!boExit) && (iCont <= iLoops));
 							if (iCont > iLoops){
 								sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0032");
@@ -103,9 +103,9 @@ namespace clEvapDX
 						break;
 					case 3:
                         if (iCode != 9999){
-                            flTdummy = (float)(flTi + flTo) / 2F;
+                            flTmean = (float)(flTi + flTo) / 2F;
                             try{
-                                oPPClc.CalcSPh(iCode, flTdummy, ref adblRoCp, sSide, ref lngErr, ref sErrMsg);
+                                oPPClc.CalcSPh(iCode, flTmean, ref adblRoCp, sSide, ref lngErr, ref sErrMsg);
                                 flRO = Convert.ToSingle(adblRoCp[0]);
                                 flCP = Convert.ToSingle(adblRoCp[1]);
 							}catch (Exception exc){
@@ -116,8 +116,8 @@ namespace clEvapDX
 						break;
 					case 4:
 						if (iCode != 9999){
-                            flTdummy = (float)(flTi + flTo) / 2F;
-                            oPPClc.CalcSPh(iCode, flTdummy, ref adblRoCp, sSide, ref lngErr, ref sErrMsg);
+                            flTmean = (float)(flTi + flTo) / 2F;
+                            oPPClc.CalcSPh(iCode, flTmean, ref adblRoCp, sSide, ref lngErr, ref sErrMsg);
                             flRO = Convert.ToSingle(adblRoCp[0]);
                             flCP = Convert.ToSingle(adblRoCp[1]);
 						}
@@ -177,7 +177,7 @@ namespace clEvapDX
             cBAFFLEData tBaffle = new cBAFFLEData();
             cHTCData tHTC = new cHTCData();
             double[] dblRSH = new double[20];
-            int sngUse = -1;
+            int iUse = -1;
             double dblTdewP = -1E+35f;
             double dblTDewStart = -1E+35f;
             double dblTo = -1E+35f;
@@ -333,11 +333,11 @@ namespace clEvapDX
                 }
                 if (Math.Round((double)(flIN[35] - -1E+35f), 3) != 0)
                 {
-                    sngUse = System.Convert.ToInt16(flIN[35]);
+                    iUse = System.Convert.ToInt16(flIN[35]);
                 }
                 if (pRPPflag < 0)
                 {
-                    sngUse = 1;
+                    iUse = 1;
                 }
 
                 R.Tbub = tRSH.bubT;
@@ -475,7 +475,7 @@ namespace clEvapDX
                         boExitT = true;
                         if (iCont >= 2 || iContT >= 2)
                         {
-                            oPPClc.CalcTPh_E(dblTDewStart, R.DTsuph, R.TCbub, R.DTsubc, System.Convert.ToDouble(flIN[22]), R.DPvap, R.DPsuph, tREV, ref lngErr, ref sErrMsg, sngUse);
+                            oPPClc.CalcTPh_E(dblTDewStart, R.DTsuph, R.TCbub, R.DTsubc, System.Convert.ToDouble(flIN[22]), R.DPvap, R.DPsuph, tREV, ref lngErr, ref sErrMsg, iUse);
                             if (lngErr > 0){ return; }
                             R.Tbub = tREV.bubT;
                             R.Pev = tREV.Pev;

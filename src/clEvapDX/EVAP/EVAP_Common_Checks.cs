@@ -220,12 +220,12 @@ namespace clEvapDX
         {
             string sMyName = "CalculateMeanRefTemperature";
             double pe = -1E+35f;
-            double dummy = -1E+35f;
+            double dblHi = -1E+35f;
             double dblHv_1 = -1E+35f;
             double dblHl_1 = -1E+35f;
             double dblx = -1E+35f;
             double dblTsat = -1E+35f;
-            double dblPC = -1E+35f;
+            double dblTC = -1E+35f;
             string sERRCode = "W5830";
             string sERRCode1 = "W5832";
 
@@ -236,10 +236,10 @@ namespace clEvapDX
                 if (boStartTe){
                     pe = oPPClc.GetOnePP("Psat", flTDew, -1E+35f, 1, (short)2, ref lngErr, ref sErrMsg);
                     oPPClc.GetOnePP("Psat", flTCB, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
-                    dummy = oPPClc.GetOnePP("HL", flTCB - flDTsubc, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
+                    dblHi = oPPClc.GetOnePP("HL", flTCB - flDTsubc, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
                     dblHl_1 = oPPClc.GetOnePP("HL", -1E+35f, pe, 0, (short)2, ref lngErr, ref sErrMsg);
                     dblHv_1 = oPPClc.GetOnePP("HV", -1E+35f, pe, 1, (short)2, ref lngErr, ref sErrMsg);
-                    dblx = (dummy - dblHl_1) / (dblHv_1 - dblHl_1);
+                    dblx = (dblHi - dblHl_1) / (dblHv_1 - dblHl_1);
                     dblTsat = oPPClc.GetOnePP("Tsat", -1E+35f, pe, dblx, (short)2, ref lngErr, ref sErrMsg);
                     flTX = Convert.ToSingle(dblTsat);
                     flTMean = (flTDew + flTX) / 2;
@@ -263,8 +263,8 @@ namespace clEvapDX
                         //***********************************************
                         if (!boCheckCritTemp(flTDew, sERRCode, ref lngErr, ref sErrMsg)){ return; }
                         pe = oPPClc.GetOnePP("Psat", flTDew, -1E+35f, 1, (short)2, ref lngErr, ref sErrMsg);
-                        dblPC = oPPClc.GetOnePP("Tsat", -1E+35f, pe, 0, (short)2, ref lngErr, ref sErrMsg);
-                        flTCB = Convert.ToSingle(dblPC);
+                        dblTC = oPPClc.GetOnePP("Tsat", -1E+35f, pe, 0, (short)2, ref lngErr, ref sErrMsg);
+                        flTCB = Convert.ToSingle(dblTC);
                     }
                     flTMean = (flTDew + flTCB) / 2;
                 }

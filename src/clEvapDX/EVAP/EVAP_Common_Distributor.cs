@@ -44,9 +44,9 @@ namespace clEvapDX
             flHi = tRPP.Hi;
             try
             {
-                double tmp1 = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg);
-                double tmp2 = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
-                flRMI = 1 / (flXi / tmp2 + (1 - flXi) / tmp1);
+                double dblROL = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg);
+                double dblROV = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
+                flRMI = 1 / (flXi / dblROV + (1 - flXi) / dblROL);
                 flGT1 = clUtilTherm.cUtilTherm.Get_Gt(MWtube, dpRD1);
                 flGT2 = clUtilTherm.cUtilTherm.Get_Gt(MWtube, dpRD2);
                 flGT3 = clUtilTherm.cUtilTherm.Get_Gt(MWtube, dpRD3);

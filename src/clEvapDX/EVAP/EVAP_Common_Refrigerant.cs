@@ -29,14 +29,14 @@ namespace clEvapDX
             double dblHsh = -1E+35f;
             double dblHv_1 = -1E+35f;
             double dblHsh_1 = -1E+35f;
-            double dblTs1 = -1E+35f;
-            double dblXsh = 0.0;
-            double dblPchSH = -1E+35f;
+            double dblMWtube = -1E+35f;
+            double dblRMFR = 0.0;
+            double dblHV = -1E+35f;
             double dblTchS = -1E+35f;
             double dblPstartDist = -1E+35f;
             double dblPx = -1E+35f;
-            double dblCg = -1E+35f;
-            double dblMTube_rg_iter = -1E+35f;
+            double dblTwPP = -1E+35f;
+            double dblRG = -1E+35f;
             string sMyName = "Calc_SH";
             lngErr = 0;
             try
@@ -47,16 +47,16 @@ namespace clEvapDX
                 double dblSTIRB = tTube.SintM/tTube.SextM;
                 if (boCounterCurrent)
                 {
-                    dblCg = w.Ti; //use shell inlet if countercurrent for property calcs
+                    dblTwPP = w.Ti; //use shell inlet if countercurrent for property calcs
                 }
                 else
                 {
-                    dblCg = wTuc;
+                    dblTwPP = wTuc;
                 }
                 //Tis corresponds to Tdew
-                var dvarTemp = Tdew + R.DTsuph / 2 + dblCg;
-                dvarTemp = dvarTemp / 2;
-                dblHsh = clShell.cShell.Get_HTCsh(tShFlag.HTCsh, w.VFR, System.Convert.ToDouble(w.lngCode), twPP, dblCg, dvarTemp, w.NPasses, (int)tShFlag.TubeDisposition, boFinnedTube, tTube, tShell, tModel, tBaffle, oHTCo, ref lngErr, ref sErrMsg);
+                var dblTwall = Tdew + R.DTsuph / 2 + dblTwPP;
+                dblTwall = dblTwall / 2;
+                dblHsh = clShell.cShell.Get_HTCsh(tShFlag.HTCsh, w.VFR, System.Convert.ToDouble(w.lngCode), twPP, dblTwPP, dblTwall, w.NPasses, (int)tShFlag.TubeDisposition, boFinnedTube, tTube, tShell, tModel, tBaffle, oHTCo, ref lngErr, ref sErrMsg);
                 if (lngErr > 0){ return; }
 
                 dblPev = tRPP.Pev;
@@ -66,14 +66,14 @@ namespace clEvapDX
                 dblPx = dblPev;
                 dblPstartDist = dblPev;
                 dblTchS = dblTex;
-                var dblPx1 = (tRPP.dewROV + tRPP.shROV) / 2;
+                var dblROV_IN = (tRPP.dewROV + tRPP.shROV) / 2;
                 var dblMUV_IN = (tRPP.dewMUV + tRPP.shMUV) / 2;
                 var dblCTV_IN = (tRPP.dewCTV + tRPP.shCTV) / 2;
                 var dblCPV_IN = (tRPP.dewCPV + tRPP.shCPV) / 2;
-                dblXsh = xQ / (dblHv_1 - R.Hi);
-                dblTs1 = clUtilTherm.cUtilTherm.Get_rWMT(dblXsh, tModel.NTT, tModel.NC, tModel.NC_ON, R.NPasses);
-                dblMTube_rg_iter = clUtilTherm.cUtilTherm.Get_Gt(dblTs1, dblDiMe);
-                dblHsh_1 = clTubes.cTubes.Get_HTCt1ph(tTFlag.HTCtSH, dblTs1, dblPx1, dblCPV_IN, dblCTV_IN, dblMUV_IN, tTube.tIFIN.Dtip, tTube.tIFIN.Dbase, tTube.SintM, R.NPasses * tTube.Length, ref lngErr, ref sErrMsg);
+                dblRMFR = xQ / (dblHv_1 - R.Hi);
+                dblMWtube = clUtilTherm.cUtilTherm.Get_rWMT(dblRMFR, tModel.NTT, tModel.NC, tModel.NC_ON, R.NPasses);
+                dblRG = clUtilTherm.cUtilTherm.Get_Gt(dblMWtube, dblDiMe);
+                dblHsh_1 = clTubes.cTubes.Get_HTCt1ph(tTFlag.HTCtSH, dblMWtube, dblROV_IN, dblCPV_IN, dblCTV_IN, dblMUV_IN, tTube.tIFIN.Dtip, tTube.tIFIN.Dbase, tTube.SintM, R.NPasses * tTube.Length, ref lngErr, ref sErrMsg);
                 if (lngErr > 0){ return; }
 
                 dblV = 1 / (1 / dblHsh_1 + FoulingI + dblSTIRB / dblHsh + dblSTIRB * FoulingE + tTube.SintM / (2 * System.Math.PI * tTube.ThCond) * System.Math.Log(tTube.tEFIN.Dtip / tTube.tIFIN.Dtip));
@@ -81,14 +81,14 @@ namespace clEvapDX
                 do
                 {
                     iLoops++;
-                    dblPchSH = oPPClc.GetOnePP("HV", -1E+35f, dblPx, 1, (short)2, ref lngErr, ref sErrMsg);
+                    dblHV = oPPClc.GetOnePP("HV", -1E+35f, dblPx, 1, (short)2, ref lngErr, ref sErrMsg);
                     if (R.DTsuph < 0.1)
                     {
                         dblQsh = 0;
                     }
                     else
                     {
-                        dblQsh = dblXsh * (dblHv_1 - dblPchSH);
+                        dblQsh = dblRMFR * (dblHv_1 - dblHV);
                         if (dblQsh < 0){ dblQsh = 0; }
                     }
                     dblTchS = oPPClc.GetOnePP("Tsat", -1E+35f, dblPx, 1, (short)2, ref lngErr, ref sErrMsg);
@@ -111,7 +111,7 @@ namespace clEvapDX
                         }
                     }
 
-                    dblDPshInTube = clTubes.cDpTubes.Get_DpSH(dblTs1, dblXsh, tModel.NC_ON, dblDiMe, rDnozOUT, tTube.HPOr, tTube.tIFIN.Dtip, tTube.tIFIN.Dbase, dblShEnd, dblPx1, dblMUV_IN, tTFlag.DPsuph, dblST, SNoverS, adblDp, ref lngErr, ref sErrMsg, boEvDX);
+                    dblDPshInTube = clTubes.cDpTubes.Get_DpSH(dblMWtube, dblRMFR, tModel.NC_ON, dblDiMe, rDnozOUT, tTube.HPOr, tTube.tIFIN.Dtip, tTube.tIFIN.Dbase, dblShEnd, dblROV_IN, dblMUV_IN, tTFlag.DPsuph, dblST, SNoverS, adblDp, ref lngErr, ref sErrMsg, boEvDX);
                     if (lngErr > 0){ return; }
 
                     dblPevNew = dblPev + dblDPshInTube;
@@ -126,8 +126,8 @@ namespace clEvapDX
                     sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0508");
                 }
 
-                dblSH[0] = dblXsh;
-                dblSH[1] = dblMTube_rg_iter;
+                dblSH[0] = dblRMFR;
+                dblSH[1] = dblRG;
                 dblSH[2] = dblQsh;
                 dblSH[3] = dblQmt;
                 dblSH[4] = dblShEnd;
@@ -138,7 +138,7 @@ namespace clEvapDX
                 dblSH[9] = dblLMTD_V1;
                 dblSH[10] = dblHsh_1;
                 dblSH[11] = dblHsh;
-                dblSH[12] = dblPchSH;
+                dblSH[12] = dblHV;
                 dblSH[13] = adblDp[2];
                 dblSH[14] = adblDp[3];
                 dblSH[15] = adblDp[1];
@@ -150,7 +150,7 @@ namespace clEvapDX
                 dblSH[23] = adblDp[9];
                 if (dblTchS - Tdew < 0){ dblTchS = Tdew + 0.01; }
                 dblSH[19] = dblTchS;
-                dblSH[20] = dblTs1;
+                dblSH[20] = dblMWtube;
                 tRPP.Poch = tRPP.Pev + adblDp[3];
                 tRPP.TochD = oPPClc.GetOnePP("Tsat", -1E+35f, tRPP.Poch, 1, (short)2, ref lngErr, ref sErrMsg);
                 tRPP.Pot = dblPstartDist;
@@ -256,7 +256,7 @@ namespace clEvapDX
             double dblMeanRO = -1E+35f;
             double dblRmean = -1E+35f;
             double dblXXo = -1E+35f;
-            double dblxStart0 = -1E+35f;
+            double dblRmean0 = -1E+35f;
             string sMyName = "CalcEvapStartSQD";
             lngErr = 0;
 
@@ -297,10 +297,10 @@ namespace clEvapDX
                     {
                         sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0510");
                     }
-                    dblxStart0 = dblRmean;
+                    dblRmean0 = dblRmean;
                     dblMeanRO = 1 / (Xstart / dblROV + (1 - Xstart) / dblROL);
                     dblRmean = dblmean_ts / dblMeanRO;
-                    if ((100 * Math.Abs(dblxStart0 - dblRmean) / dblRmean) < 1)
+                    if ((100 * Math.Abs(dblRmean0 - dblRmean) / dblRmean) < 1)
                     {
                         break;
                     }
@@ -363,7 +363,7 @@ namespace clEvapDX
             }
         }
 
-        private static bool DtSHCheck(bool boCC, double rTdew, double wTi, double wTo, double rDTsuph, double ff, ref long lngErrg, ref string sErrMsg)
+        private static bool DtSHCheck(bool boCC, double rTdew, double wTi, double wTo, double rDTsuph, double ff, ref long lngErr, ref string sErrMsg)
         {
             bool boReturn = true;
             double dblDTsmax = -1E+35f;
@@ -383,32 +383,32 @@ namespace clEvapDX
         }
         private void CalcRefNozIn(double Xi, double rM, double NC, double sRatioNoz, double DNoz, cFluidPP tRPP, double[] dblOUT, ref long lngErr, ref string sErrMsg)
         {
-            double dblXs = -1E+35f;
-            double dblG = -1E+35f;
             double dblVelIN_refN = -1E+35f;
-            double flHGout = -1E+35f;
-            double flHWout = -1E+35f;
-            double tmp1 = -1E+35f;
-            double tmp2 = -1E+35f;
-            double tmp3 = -1E+35f;
+            double dblG = -1E+35f;
+            double dblReIN_refN = -1E+35f;
+            double dblMeanMU = -1E+35f;
+            double dblMeanRO = -1E+35f;
+            double dblROL = -1E+35f;
+            double dblROV = -1E+35f;
+            double dblMUL = -1E+35f;
             double flPinx = -1E+35f;
             lngErr = 0;
             //distributor out D=inNozzle
             dblG = rM / NC / (System.Math.PI * System.Math.Pow(DNoz, 2) / 4);
             flPinx = tRPP.Pstart + dblOUT[13];
-            tmp1 = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg);
-            tmp2 = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
-            tmp3 = oPPClc.GetOnePP("ViscL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg) / 1000;
-            double tmp4 = oPPClc.GetOnePP("ViscV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg) / 1000;
-            flHWout = 1 / (Xi / tmp2 + (1 - Xi) / tmp1);
-            flHGout = 1 / (Xi / tmp4 + (1 - Xi) / tmp3);
-            dblVelIN_refN = dblG * DNoz / flHGout;
-            dblXs = dblG / flHWout;
-            double dblDpIN_refN = clNozzle.cNozDp.Get_DP2ph_Expansion(Xi, tmp2, tmp1, sRatioNoz, dblG, ref lngErr, ref sErrMsg);
+            dblROL = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg);
+            dblROV = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
+            dblMUL = oPPClc.GetOnePP("ViscL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg) / 1000;
+            double dblMUV = oPPClc.GetOnePP("ViscV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg) / 1000;
+            dblMeanRO = 1 / (Xi / dblROV + (1 - Xi) / dblROL);
+            dblMeanMU = 1 / (Xi / dblMUV + (1 - Xi) / dblMUL);
+            dblReIN_refN = dblG * DNoz / dblMeanMU;
+            dblVelIN_refN = dblG / dblMeanRO;
+            double dblDpIN_refN = clNozzle.cNozDp.Get_DP2ph_Expansion(Xi, dblROV, dblROL, sRatioNoz, dblG, ref lngErr, ref sErrMsg);
             if (lngErr > 0){ return; }
             dblOUT[1] = dblDpIN_refN;
-            dblOUT[2] = dblXs;
-            dblOUT[3] = dblVelIN_refN;
+            dblOUT[2] = dblVelIN_refN;
+            dblOUT[3] = dblReIN_refN;
             dblOUT[4] = dblG;
         }
         #endregion
