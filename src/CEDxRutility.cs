@@ -73,9 +73,9 @@ namespace clEvapDX
                     Array.Resize<Double>(ref cCoeffOil.Dist, intI + 1);
                     Array.Resize<Double>(ref cCoeffOil.GRef, intI + 1);
                     Array.Resize<Double>(ref cCoeffOil.Theo, intI + 1);
-                    cCoeffOil.Dist[intI] = (double)flIN[138 + intI];
-                    cCoeffOil.GRef[intI] = (double)flIN[146 + intI];
-                    cCoeffOil.Theo[intI] = (double)flIN[130 + intI];
+                    cCoeffOil.Dist[intI] = flIN[138 + intI];
+                    cCoeffOil.GRef[intI] = flIN[146 + intI];
+                    cCoeffOil.Theo[intI] = flIN[130 + intI];
                 }
             } catch (Exception ex)
             {
@@ -101,8 +101,8 @@ namespace clEvapDX
                 {
                     Array.Resize<Double>(ref cCoeffDist.GRef, intI + 1);
                     Array.Resize<Double>(ref cCoeffDist.X, intI + 1);
-                    cCoeffDist.GRef[intI] = (double)flIN[154 + intI];
-                    cCoeffDist.X[intI] = (double)flIN[162 + intI];
+                    cCoeffDist.GRef[intI] = flIN[154 + intI];
+                    cCoeffDist.X[intI] = flIN[162 + intI];
                 }
             }
             catch (Exception ex)

@@ -453,9 +453,9 @@ namespace clEvapDX
 
                 w.VFR = flIN[14];
                 dblWVelChk = flCheckValue[9];
-                clShell.cShell.CheckShellFlowRate(w.VFR, ref dblWVelChk, ref dblWVelRes, (double)w.lngCode, wPhysProp, tNozzleR, tModel.tGeo.Sm, (w.To + w.Ti) / 2, ref lngErr, ref sErrMsg);
+                clShell.cShell.CheckShellFlowRate(w.VFR, ref dblWVelChk, ref dblWVelRes, w.lngCode, wPhysProp, tNozzleR, tModel.tGeo.Sm, (w.To + w.Ti) / 2, ref lngErr, ref sErrMsg);
                 if (lngErr > 0){ return; }
-                clShell.CDp.Get_DPSHELL(tShFlag.DpShell, w.VFR, (double)w.lngCode, wPhysProp, (w.To + w.Ti) / 2, ((w.Ti + w.To) / 2 + R.Tdew) / 2, 1, w.NPasses, (double)tShFlag.TubeDisposition, boIsFinnedTube, tTube, tShell, tModel, tBaffle, tNozzleR, Dp, ref lngErr, ref sErrMsg);
+                clShell.CDp.Get_DPSHELL(tShFlag.DpShell, w.VFR, w.lngCode, wPhysProp, (w.To + w.Ti) / 2, ((w.Ti + w.To) / 2 + R.Tdew) / 2, 1, w.NPasses, tShFlag.TubeDisposition, boIsFinnedTube, tTube, tShell, tModel, tBaffle, tNozzleR, Dp, ref lngErr, ref sErrMsg);
                 if (lngErr > 0){ return; }
                 clShell.CDp.CheckDpShell(Dp.Total, dblTwall, R.NPasses, ref lngErr, ref sErrMsg, true, dblDpShellChk2, dblDpShellChk1);
                 if (lngErr > 0){ return; }
@@ -511,11 +511,11 @@ namespace clEvapDX
                         if (lngErr > 0){ return; }
                         dblTDewStart = CheckTstartCrossing(dblTDewStart, dblTstart, w.Ti, dblTo, ref boExitT, true);
                         tREV.dewT = dblTDewStart;
-                        tREV.Pev = oPPClc.GetOnePP("Psat", dblTDewStart, -1E+35f, 1, (short)2, ref lngErr, ref sErrMsg);
+                        tREV.Pev = oPPClc.GetOnePP("Psat", dblTDewStart, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
                         tREV.Poch = tREV.Pev + dblB[14];
-                        tREV.TochD = oPPClc.GetOnePP("Tsat", -1E+35f, tREV.Poch, 1, (short)2, ref lngErr, ref sErrMsg);
+                        tREV.TochD = oPPClc.GetOnePP("Tsat", -1E+35f, tREV.Poch, 1, 2, ref lngErr, ref sErrMsg);
                         tREV.Pot = tREV.Pev + dblB[14] + dblB[13];
-                        tREV.TotD = oPPClc.GetOnePP("Tsat", -1E+35f, tREV.Pot, 1, (short)2, ref lngErr, ref sErrMsg);
+                        tREV.TotD = oPPClc.GetOnePP("Tsat", -1E+35f, tREV.Pot, 1, 2, ref lngErr, ref sErrMsg);
                         tREV.Tot = tREV.dewT + R.DTsuph;
                         if (tREV.Pstart < tREV.PevReal)
                         {
@@ -757,7 +757,7 @@ namespace clEvapDX
                 flOUT[129] = Convert.ToSingle(dblCext);
                 if (!boINOMINAL)
                 {
-                    clShell.CDp.Get_DPSHELL(tShFlag.DpShell, w.VFR, (double)w.lngCode, wPhysProp, (dblTo + w.Ti) / 2, dblTwall, 1, w.NPasses, (double)tShFlag.TubeDisposition, boIsFinnedTube, tTube, tShell, tModel, tBaffle, tNozzleR, Dp, ref lngErr, ref sErrMsg);
+                    clShell.CDp.Get_DPSHELL(tShFlag.DpShell, w.VFR, w.lngCode, wPhysProp, (dblTo + w.Ti) / 2, dblTwall, 1, w.NPasses, tShFlag.TubeDisposition, boIsFinnedTube, tTube, tShell, tModel, tBaffle, tNozzleR, Dp, ref lngErr, ref sErrMsg);
                     if (lngErr > 0){ return; }
                     clShell.CDp.CheckDpShell(Dp.Total, dblTwall, R.NPasses, ref lngErr, ref sErrMsg, false, -1E+35f, -1E+35f);
                     if (lngErr > 0){ return; }

@@ -38,7 +38,7 @@ namespace clEvapDX
             double dblDpREXPV = -1E+35f;
             double dblDpRDIST = -1E+35f;
             double dblDpPIPE = -1E+35f;
-            Pc = oPPClc.GetOnePP("Psat", TCbub, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
+            Pc = oPPClc.GetOnePP("Psat", TCbub, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
             double dbDpRtot = DpR[0];
             dblDpPIPE = DpR[13];
             dblDpRDIST = dbDpRtot + dblDpPIPE;
@@ -153,7 +153,7 @@ namespace clEvapDX
 
             double dbFreezBrine = -1E+35f;
             if (lngCode != 9999){
-                dbFreezBrine = oPPClc.GetOnePP("FP", Twall, -1E+35f, 0, (short)1, ref lngErr, ref sErrMsg);
+                dbFreezBrine = oPPClc.GetOnePP("FP", Twall, -1E+35f, 0, 1, ref lngErr, ref sErrMsg);
             }else{
                 dbFreezBrine = System.Convert.ToSingle(dblFP);
             }
@@ -186,8 +186,8 @@ namespace clEvapDX
                 {
                     Temp = 20;
                 }
-                dblROv = oPPClc.GetOnePP("DensV", Temp, -1E+35f, 1, (short)2, ref lngErr, ref sErrMsg);
-                dblROl = oPPClc.GetOnePP("DensL", Temp, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
+                dblROv = oPPClc.GetOnePP("DensV", Temp, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
+                dblROl = oPPClc.GetOnePP("DensL", Temp, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
                 GerrMin = 1.615 * Math.Pow(dbCD1, 2) * Math.Sqrt(dblROv * 9.80665f * Dtube * (dblROl - dblROv));
                 if (iUTube < 1){
                     GerrMin = 0.82 * GerrMin;//New Procedure to determine the right refrigerant velocity for minimum U-TUBE oil amount
@@ -234,13 +234,13 @@ namespace clEvapDX
                 lngErr = 0;
                 //TMean==(Tdew+TCond)/2
                 if (boStartTe){
-                    pe = oPPClc.GetOnePP("Psat", flTDew, -1E+35f, 1, (short)2, ref lngErr, ref sErrMsg);
-                    oPPClc.GetOnePP("Psat", flTCB, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
-                    dblHi = oPPClc.GetOnePP("HL", flTCB - flDTsubc, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
-                    dblHl_1 = oPPClc.GetOnePP("HL", -1E+35f, pe, 0, (short)2, ref lngErr, ref sErrMsg);
-                    dblHv_1 = oPPClc.GetOnePP("HV", -1E+35f, pe, 1, (short)2, ref lngErr, ref sErrMsg);
+                    pe = oPPClc.GetOnePP("Psat", flTDew, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
+                    oPPClc.GetOnePP("Psat", flTCB, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
+                    dblHi = oPPClc.GetOnePP("HL", flTCB - flDTsubc, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
+                    dblHl_1 = oPPClc.GetOnePP("HL", -1E+35f, pe, 0, 2, ref lngErr, ref sErrMsg);
+                    dblHv_1 = oPPClc.GetOnePP("HV", -1E+35f, pe, 1, 2, ref lngErr, ref sErrMsg);
                     dblx = (dblHi - dblHl_1) / (dblHv_1 - dblHl_1);
-                    dblTsat = oPPClc.GetOnePP("Tsat", -1E+35f, pe, dblx, (short)2, ref lngErr, ref sErrMsg);
+                    dblTsat = oPPClc.GetOnePP("Tsat", -1E+35f, pe, dblx, 2, ref lngErr, ref sErrMsg);
                     flTX = Convert.ToSingle(dblTsat);
                     flTMean = (flTDew + flTX) / 2;
                 }
@@ -252,8 +252,8 @@ namespace clEvapDX
                         //Tcond-->Tdew
                         //***********************************************
                         if (!boCheckCritTemp(flTCB, sERRCode1, ref lngErr, ref sErrMsg)){ return; }
-                        pe = oPPClc.GetOnePP("Psat", flTCB, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
-                        dblTsat = oPPClc.GetOnePP("Tsat", -1E+35f, pe, 1, (short)2, ref lngErr, ref sErrMsg);
+                        pe = oPPClc.GetOnePP("Psat", flTCB, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
+                        dblTsat = oPPClc.GetOnePP("Tsat", -1E+35f, pe, 1, 2, ref lngErr, ref sErrMsg);
                         flTDew = Convert.ToSingle(dblTsat);
                     }
                     else
@@ -262,8 +262,8 @@ namespace clEvapDX
                         //Tdew-->Tcond
                         //***********************************************
                         if (!boCheckCritTemp(flTDew, sERRCode, ref lngErr, ref sErrMsg)){ return; }
-                        pe = oPPClc.GetOnePP("Psat", flTDew, -1E+35f, 1, (short)2, ref lngErr, ref sErrMsg);
-                        dblTC = oPPClc.GetOnePP("Tsat", -1E+35f, pe, 0, (short)2, ref lngErr, ref sErrMsg);
+                        pe = oPPClc.GetOnePP("Psat", flTDew, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
+                        dblTC = oPPClc.GetOnePP("Tsat", -1E+35f, pe, 0, 2, ref lngErr, ref sErrMsg);
                         flTCB = Convert.ToSingle(dblTC);
                     }
                     flTMean = (flTDew + flTCB) / 2;
@@ -279,7 +279,7 @@ namespace clEvapDX
         {
             bool boReturn = true;
 
-            double dblCritTemp = oPPClc.GetOnePP("Tcrt", dblTsat, -1E+35f, 0, (short)2, ref lngErr, ref sErrMsg);
+            double dblCritTemp = oPPClc.GetOnePP("Tcrt", dblTsat, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
             if (Math.Round(dblTsat - dblCritTemp, 4) > 0)
             {
                 boReturn = false;

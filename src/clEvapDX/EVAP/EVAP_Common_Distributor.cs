@@ -44,8 +44,8 @@ namespace clEvapDX
             flHi = tRPP.Hi;
             try
             {
-                double dblROL = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg);
-                double dblROV = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
+                double dblROL = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, 2, ref lngErr, ref sErrMsg);
+                double dblROV = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, 2, ref lngErr, ref sErrMsg);
                 flRMI = 1 / (flXi / dblROV + (1 - flXi) / dblROL);
                 flGT1 = clUtilTherm.cUtilTherm.Get_Gt(MWtube, dpRD1);
                 flGT2 = clUtilTherm.cUtilTherm.Get_Gt(MWtube, dpRD2);
@@ -63,8 +63,8 @@ namespace clEvapDX
                 }
 
                 flPinx = flPinx + flDp0 + dblPdistributors;
-                flHWout = oPPClc.GetOnePP("HL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg);
-                flHGout = oPPClc.GetOnePP("HV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
+                flHWout = oPPClc.GetOnePP("HL", -1E+35f, flPinx, 0, 2, ref lngErr, ref sErrMsg);
+                flHGout = oPPClc.GetOnePP("HV", -1E+35f, flPinx, 1, 2, ref lngErr, ref sErrMsg);
                 xRdi = (flHi - flHWout) / (flHGout - flHWout);
                 if (xRdi < dblXdiMIN)
                 {
@@ -75,7 +75,7 @@ namespace clEvapDX
                 DpRef[13] = dblPdistributors;
                 tRPP.Xdi = xRdi;
                 tRPP.Pdi = flPinx;
-                tRPP.Tdi = oPPClc.GetOnePP("Tsat", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
+                tRPP.Tdi = oPPClc.GetOnePP("Tsat", -1E+35f, flPinx, 1, 2, ref lngErr, ref sErrMsg);
                 CDistDataF.G = flGT1;
                 CDistDataS.G = flGT2;
                 CDistDataT.G = flGT3;

@@ -56,7 +56,7 @@ namespace clEvapDX
                 //Tis corresponds to Tdew
                 var dblTwall = Tdew + R.DTsuph / 2 + dblTwPP;
                 dblTwall = dblTwall / 2;
-                dblHsh = clShell.cShell.Get_HTCsh(tShFlag.HTCsh, w.VFR, System.Convert.ToDouble(w.lngCode), twPP, dblTwPP, dblTwall, w.NPasses, (int)tShFlag.TubeDisposition, boFinnedTube, tTube, tShell, tModel, tBaffle, oHTCo, ref lngErr, ref sErrMsg);
+                dblHsh = clShell.cShell.Get_HTCsh(tShFlag.HTCsh, w.VFR, System.Convert.ToDouble(w.lngCode), twPP, dblTwPP, dblTwall, w.NPasses, tShFlag.TubeDisposition, boFinnedTube, tTube, tShell, tModel, tBaffle, oHTCo, ref lngErr, ref sErrMsg);
                 if (lngErr > 0){ return; }
 
                 dblPev = tRPP.Pev;
@@ -81,7 +81,7 @@ namespace clEvapDX
                 do
                 {
                     iLoops++;
-                    dblHV = oPPClc.GetOnePP("HV", -1E+35f, dblPx, 1, (short)2, ref lngErr, ref sErrMsg);
+                    dblHV = oPPClc.GetOnePP("HV", -1E+35f, dblPx, 1, 2, ref lngErr, ref sErrMsg);
                     if (R.DTsuph < 0.1)
                     {
                         dblQsh = 0;
@@ -91,7 +91,7 @@ namespace clEvapDX
                         dblQsh = dblRMFR * (dblHv_1 - dblHV);
                         if (dblQsh < 0){ dblQsh = 0; }
                     }
-                    dblTchS = oPPClc.GetOnePP("Tsat", -1E+35f, dblPx, 1, (short)2, ref lngErr, ref sErrMsg);
+                    dblTchS = oPPClc.GetOnePP("Tsat", -1E+35f, dblPx, 1, 2, ref lngErr, ref sErrMsg);
                     dblTrif = w.Ti - dblQsh / (w.VFR * twPP.ROL * twPP.CPL);
                     dblLMTD_V1 = clUtilTherm.cUtilTherm.CalcLMTD(w.Ti - dblTex, dblTrif - dblTchS, ref lngErr, ref sErrMsg);
                     if (lngErr > 0){ return; }
@@ -152,9 +152,9 @@ namespace clEvapDX
                 dblSH[19] = dblTchS;
                 dblSH[20] = dblMWtube;
                 tRPP.Poch = tRPP.Pev + adblDp[3];
-                tRPP.TochD = oPPClc.GetOnePP("Tsat", -1E+35f, tRPP.Poch, 1, (short)2, ref lngErr, ref sErrMsg);
+                tRPP.TochD = oPPClc.GetOnePP("Tsat", -1E+35f, tRPP.Poch, 1, 2, ref lngErr, ref sErrMsg);
                 tRPP.Pot = dblPstartDist;
-                tRPP.TotD = oPPClc.GetOnePP("Tsat", -1E+35f, tRPP.Pot, 1, (short)2, ref lngErr, ref sErrMsg);
+                tRPP.TotD = oPPClc.GetOnePP("Tsat", -1E+35f, tRPP.Pot, 1, 2, ref lngErr, ref sErrMsg);
                 tRPP.Tot = dblTex;
                 tRPP.PevReal = dblPevNew;
                 if (tRPP.Pstart < dblPevNew)
@@ -266,12 +266,12 @@ namespace clEvapDX
             dblXXo = Xstart;
             try
             {
-                dblPeV = oPPClc.GetOnePP("Psat", dblXX, -1E+35f, 1, (short)2, ref lngErr, ref sErrMsg);
-                double tmp1 = oPPClc.GetOnePP("DenV", -1E+35f, dblPeV, 1, (short)2, ref lngErr, ref sErrMsg);
-                double tmp2 = oPPClc.GetOnePP("DenL", -1E+35f, dblPeV, 0, (short)2, ref lngErr, ref sErrMsg);
+                dblPeV = oPPClc.GetOnePP("Psat", dblXX, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
+                double tmp1 = oPPClc.GetOnePP("DenV", -1E+35f, dblPeV, 1, 2, ref lngErr, ref sErrMsg);
+                double tmp2 = oPPClc.GetOnePP("DenL", -1E+35f, dblPeV, 0, 2, ref lngErr, ref sErrMsg);
                 dblL = Ltube / 2;
-                dblROL = oPPClc.GetOnePP("DenL", -1E+35f, dblPdp, 0, (short)2, ref lngErr, ref sErrMsg);
-                dblROV = oPPClc.GetOnePP("DenV", -1E+35f, dblPdp, 1, (short)2, ref lngErr, ref sErrMsg);
+                dblROL = oPPClc.GetOnePP("DenL", -1E+35f, dblPdp, 0, 2, ref lngErr, ref sErrMsg);
+                dblROV = oPPClc.GetOnePP("DenV", -1E+35f, dblPdp, 1, 2, ref lngErr, ref sErrMsg);
                 iCont = 0;
                 do
                 {
@@ -286,8 +286,8 @@ namespace clEvapDX
                         if (lngErr > 0){ return; }
                         dblDpRef_dist_dummy = dblDpRef_dist - DpSHdist;
                         dblPx = dblPdp + dblDpRef_dist_dummy;
-                        dblHLdp = oPPClc.GetOnePP("HL", -1E+35f, dblPx, 0, (short)2, ref lngErr, ref sErrMsg);//evaluating at dp +Hev
-                        dblHVdp = oPPClc.GetOnePP("HV", -1E+35f, dblPx, 1, (short)2, ref lngErr, ref sErrMsg);
+                        dblHLdp = oPPClc.GetOnePP("HL", -1E+35f, dblPx, 0, 2, ref lngErr, ref sErrMsg);//evaluating at dp +Hev
+                        dblHVdp = oPPClc.GetOnePP("HV", -1E+35f, dblPx, 1, 2, ref lngErr, ref sErrMsg);
                         Xstart = (tRPP.Hi - dblHLdp) / (dblHVdp - dblHLdp);
                         if (Xstart < 0){ Xstart = 0.01; }
                         if ((100 * Math.Abs(Xstart - dblXXo) / dblXXo) < 2.5){ break; }
@@ -310,7 +310,7 @@ namespace clEvapDX
                 {
                     sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0510");
                 }
-                Tstart = oPPClc.GetOnePP("Tsat", -1E+35f, dblPx, Xstart, (short)2, ref lngErr, ref sErrMsg);
+                Tstart = oPPClc.GetOnePP("Tsat", -1E+35f, dblPx, Xstart, 2, ref lngErr, ref sErrMsg);
                 tRPP.Pstart = dblPx;
                 tRPP.Tstart = Tstart;
                 tRPP.Xstart = Xstart;
@@ -396,10 +396,10 @@ namespace clEvapDX
             //distributor out D=inNozzle
             dblG = rM / NC / (System.Math.PI * System.Math.Pow(DNoz, 2) / 4);
             flPinx = tRPP.Pstart + dblOUT[13];
-            dblROL = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg);
-            dblROV = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg);
-            dblMUL = oPPClc.GetOnePP("ViscL", -1E+35f, flPinx, 0, (short)2, ref lngErr, ref sErrMsg) / 1000;
-            double dblMUV = oPPClc.GetOnePP("ViscV", -1E+35f, flPinx, 1, (short)2, ref lngErr, ref sErrMsg) / 1000;
+            dblROL = oPPClc.GetOnePP("DenL", -1E+35f, flPinx, 0, 2, ref lngErr, ref sErrMsg);
+            dblROV = oPPClc.GetOnePP("DenV", -1E+35f, flPinx, 1, 2, ref lngErr, ref sErrMsg);
+            dblMUL = oPPClc.GetOnePP("ViscL", -1E+35f, flPinx, 0, 2, ref lngErr, ref sErrMsg) / 1000;
+            double dblMUV = oPPClc.GetOnePP("ViscV", -1E+35f, flPinx, 1, 2, ref lngErr, ref sErrMsg) / 1000;
             dblMeanRO = 1 / (Xi / dblROV + (1 - Xi) / dblROL);
             dblMeanMU = 1 / (Xi / dblMUV + (1 - Xi) / dblMUL);
             dblReIN_refN = dblG * DNoz / dblMeanMU;
