@@ -163,7 +163,7 @@ namespace clEvapDX
             if (wTi <= wTo)
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5008", wTo.ToString("0.00"), wTi.ToString("0.00"), 1);
+                sErrMsg = cExceptions.FormatMessage("", "W5008", wTo.ToString("0.00"), wTi.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.T);
                 return;
             }
 
@@ -171,7 +171,7 @@ namespace clEvapDX
             if (rTCbub - rTdew < dblDeltaModel)
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5564", (rTCbub - rTdew).ToString("0.00"), dblDeltaModel.ToString("0.00"), 0);
+                sErrMsg = cExceptions.FormatMessage("", "W5564", (rTCbub - rTdew).ToString("0.00"), dblDeltaModel.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.ST);
                 return;
             }
 
@@ -180,7 +180,7 @@ namespace clEvapDX
             if (wTo - rTdew < dblDeltaModel)
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5566", (wTo - rTdew).ToString("0.00"), dblDeltaModel.ToString("0.00"), 0);
+                sErrMsg = cExceptions.FormatMessage("", "W5566", (wTo - rTdew).ToString("0.00"), dblDeltaModel.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.ST);
                 return;
             }
 
@@ -188,7 +188,7 @@ namespace clEvapDX
             if (rDTsuph > flCHK[16])
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5565", rDTsuph.ToString("0.00"), flCHK[16].ToString("0.00"), 0);
+                sErrMsg = cExceptions.FormatMessage("", "W5565", rDTsuph.ToString("0.00"), flCHK[16].ToString("0.00"), (int)CMeasUnitSystem.eUNITS.ST);
                 return;
             }
 
@@ -204,7 +204,7 @@ namespace clEvapDX
             if (rDTsuph > dblDeltaModel)
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5565", rDTsuph.ToString("0.00"), dblDeltaModel.ToString("0.00"), 0);
+                sErrMsg = cExceptions.FormatMessage("", "W5565", rDTsuph.ToString("0.00"), dblDeltaModel.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.ST);
                 return;
             }
        
@@ -236,22 +236,22 @@ namespace clEvapDX
             //Critical T
             if (rTdewCalc < flDTsubcMin)
             {
-                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0903", rTdewCalc.ToString("0.00"), flDTsubcMin.ToString("0.00"), 1);
+                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0903", rTdewCalc.ToString("0.00"), flDTsubcMin.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.T);
             }
             if (rTdewCalc > flDTsubcMax)
             {
-                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0904", rTdewCalc.ToString("0.00"), flDTsubcMax.ToString("0.00"), 1);
+                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0904", rTdewCalc.ToString("0.00"), flDTsubcMax.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.T);
             }
             if (rTCbub - rTdewCalc < dblDeltaModel)
             {
-                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0905", (rTCbub - rTdewCalc).ToString("0.00"), dblDeltaModel.ToString("0.00"), 0);
+                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0905", (rTCbub - rTdewCalc).ToString("0.00"), dblDeltaModel.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.ST);
             }
 
             //Approach from water
             dblDeltaModel = flCHK[12];
             if (wTo - rTdewCalc < dblDeltaModel)
             {
-                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0906", (wTo - rTdewCalc).ToString("0.00"), dblDeltaModel.ToString("0.00"), 0);
+                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0906", (wTo - rTdewCalc).ToString("0.00"), dblDeltaModel.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.ST);
             }
 
             //Max value of  superheating
@@ -265,7 +265,7 @@ namespace clEvapDX
             }
             if (rDTsuph > dblDeltaModel)
             {
-                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W5565", rDTsuph.ToString("0.00"), dblDeltaModel.ToString("0.00"), 0);
+                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W5565", rDTsuph.ToString("0.00"), dblDeltaModel.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.ST);
             }
 
             return;

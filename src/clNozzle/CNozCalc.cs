@@ -1,5 +1,6 @@
 using System;
 using clUtilities;
+using CLMeasUnitSystem;
 
 namespace clNozzle
 {
@@ -13,7 +14,7 @@ namespace clNozzle
             double dblV = dblRMFR / NC_ON / (dblROV * Math.PI * Math.Pow(dblD, 2) / 4);
             if (dblVmax > 0 && dblV > dblVmax)
             {
-                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0031", dblV, dblVmax, 16);
+                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0031", dblV, dblVmax, (int)CMeasUnitSystem.eUNITS.VEL);
             }
         }
     }

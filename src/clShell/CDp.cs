@@ -2,6 +2,7 @@ using System;
 using clDeclare;
 using clNozzle;
 using clUtilTherm;
+using CLMeasUnitSystem;
 
 namespace clShell
 {
@@ -73,7 +74,7 @@ namespace clShell
         {
             double dblLimit = Math.Min(dblChk1 > 0 ? dblChk1 : double.MaxValue, dblChk2 > 0 ? dblChk2 : double.MaxValue);
             if (dblLimit == double.MaxValue || dblDp <= dblLimit) { return; }
-            cUtilTherm.Raise(boStop, "025", dblDp, dblLimit, 30, ref lngErr, ref sErrMsg);
+            cUtilTherm.Raise(boStop, "025", dblDp, dblLimit, (int)CMeasUnitSystem.eUNITS.P, ref lngErr, ref sErrMsg);
         }
     }
 }

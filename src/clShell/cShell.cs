@@ -3,6 +3,7 @@ using clDeclare;
 using clNozzle;
 using clPhysProp;
 using clUtilities;
+using CLMeasUnitSystem;
 
 namespace clShell
 {
@@ -116,7 +117,7 @@ namespace clShell
             if (dblWVelChk > 0 && dblWVelRes > dblWVelChk)
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5026", dblWVelRes, dblWVelChk, 16);
+                sErrMsg = cExceptions.FormatMessage("", "W5026", dblWVelRes, dblWVelChk, (int)CMeasUnitSystem.eUNITS.VEL);
             }
         }
     }

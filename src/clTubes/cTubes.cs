@@ -3,6 +3,7 @@ using clDeclare;
 using clPhysProp;
 using clUtilities;
 using clUtilTherm;
+using CLMeasUnitSystem;
 
 namespace clTubes
 {
@@ -109,11 +110,11 @@ namespace clTubes
             double dblV = cUtilTherm.Get_Gt(dblMWtube, (dblDtip + dblDbase) / 2) / dblROV;
             if (dblVmin > 0 && dblV < dblVmin)
             {
-                cUtilTherm.Raise(boStop, "575", dblV, dblVmin, 16, ref lngErr, ref sErrMsg);
+                cUtilTherm.Raise(boStop, "575", dblV, dblVmin, (int)CMeasUnitSystem.eUNITS.VEL, ref lngErr, ref sErrMsg);
             }
             else if (dblVmax > 0 && dblV > dblVmax)
             {
-                cUtilTherm.Raise(boStop, "576", dblV, dblVmax, 16, ref lngErr, ref sErrMsg);
+                cUtilTherm.Raise(boStop, "576", dblV, dblVmax, (int)CMeasUnitSystem.eUNITS.VEL, ref lngErr, ref sErrMsg);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using clUtilities;
+using CLMeasUnitSystem;
 
 namespace clUtilTherm
 {
@@ -25,7 +26,7 @@ namespace clUtilTherm
             if (dblDT1 <= 0 || dblDT2 <= 0)
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5011", dblDT1, dblDT2, 0);
+                sErrMsg = cExceptions.FormatMessage("", "W5011", dblDT1, dblDT2, (int)CMeasUnitSystem.eUNITS.ST);
                 return -1E+35f;
             }
             if (Math.Abs(dblDT1 - dblDT2) < 1E-6 * dblDT1)
@@ -46,7 +47,7 @@ namespace clUtilTherm
             if (dblDT1 <= 0 || dblDT2 <= 0)
             {
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", "W5011", dblDT1, dblDT2, 0);
+                sErrMsg = cExceptions.FormatMessage("", "W5011", dblDT1, dblDT2, (int)CMeasUnitSystem.eUNITS.ST);
             }
         }
 
@@ -150,7 +151,7 @@ namespace clUtilTherm
         {
             if (dblTwall > dblFP) { return; }
             string sCode = (boR1 && boR1Nom) ? "020" : "021";
-            Raise(boStopAll, sCode, dblTwall, dblFP, 1, ref lngErr, ref sErrMsg);
+            Raise(boStopAll, sCode, dblTwall, dblFP, (int)CMeasUnitSystem.eUNITS.T, ref lngErr, ref sErrMsg);
         }
 
         /// <summary>
@@ -160,7 +161,7 @@ namespace clUtilTherm
         {
             double dblTwall = (dblWTo + dblTdew) / 2;
             if (Math.Round(dblTwMin - -1E+35f, 3) == 0 || dblTwall >= dblTwMin) { return; }
-            Raise(boStop, "022", dblTwall, dblTwMin, 1, ref lngErr, ref sErrMsg);
+            Raise(boStop, "022", dblTwall, dblTwMin, (int)CMeasUnitSystem.eUNITS.T, ref lngErr, ref sErrMsg);
         }
 
         /// <summary>

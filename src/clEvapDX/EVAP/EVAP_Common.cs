@@ -744,11 +744,11 @@ namespace clEvapDX
                 flOUT[103] = Convert.ToSingle(dblNomShW);
                 if (System.Math.Round(flOUT[58] - dblVminChk, 2) < 0)
                 {
-                    sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0575", flOUT[58].ToString("0.00"), dblVminChk.ToString("0.00"), 16);
+                    sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0575", flOUT[58].ToString("0.00"), dblVminChk.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.VEL);
                 }
                 if (System.Math.Round(flOUT[58] - dblTratio1, 2) > 0)
                 {
-                    sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0576", flOUT[58].ToString("0.00"), dblTratio1.ToString("0.00"), 16);
+                    sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0576", flOUT[58].ToString("0.00"), dblTratio1.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.VEL);
                 }
                 flOUT[125] = Convert.ToSingle(tHTC.Lq_Jtot);
                 flOUT[126] = Convert.ToSingle(tHTC.Lq_Jw);

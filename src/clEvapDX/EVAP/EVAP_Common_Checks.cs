@@ -22,7 +22,7 @@ namespace clEvapDX
             dpR_shinTUBE = DpR[13];
             dpRHEX = dpRDIST + DpRSH + dpR_shinTUBE;
             if (DpRHEXChk - dpRHEX < 0){
-                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0901", dpRHEX, DpRHEXChk, 30);
+                sErrMsg = cExceptions.FormatMessage(sErrMsg, "W0901", dpRHEX, DpRHEXChk, (int)CMeasUnitSystem.eUNITS.P);
             }
         }
 
@@ -284,7 +284,7 @@ namespace clEvapDX
             {
                 boReturn = false;
                 lngErr = 500000;
-                sErrMsg = cExceptions.FormatMessage("", sErrCode, dblTsat.ToString("0.00"), dblCritTemp.ToString("0.00"), 1);
+                sErrMsg = cExceptions.FormatMessage("", sErrCode, dblTsat.ToString("0.00"), dblCritTemp.ToString("0.00"), (int)CMeasUnitSystem.eUNITS.T);
             }
             return boReturn;
         }
