@@ -24,7 +24,6 @@ namespace clEvapDX
         public static double Get_C_Oil(double Dib, double rWMt, double C_Distr, CCFCoeff OilCoeff, double flOilConc, ref long lngErr, ref string  sErrMsg)
         {
             double GRef; 
-            double dblRes = -1.0E+35;
 
             double A = -1.0E+35;
             double Pcf = -1.0E+35;
@@ -37,8 +36,7 @@ namespace clEvapDX
             J = Get_CF_Comp(OilCoeff.GRef, GRef, ref lngErr, ref sErrMsg);
             DELTAPcf = Get_CF_Comp(OilCoeff.Theo, flOilConc, ref lngErr, ref sErrMsg);
             Pcf = A + J + (DELTAPcf - 0.95);
-            dblRes = Pcf;
-            return dblRes;
+            return Pcf;
             
         }
 
@@ -125,7 +123,6 @@ namespace clEvapDX
         public static double Get_C_Dist(double Dib, double rWMt, double X, CCFCoeff DistCoeff, double dblDCDsh,ref long lngErr, ref string sErrMsg)
         {
             double GRef;
-            double dblRes = -1.0E+35;
             double A = -1.0E+35;
             double E = -1.0E+35;
 
@@ -135,8 +132,7 @@ namespace clEvapDX
             A = Get_CF_Comp(DistCoeff.GRef, GRef, ref lngErr, ref  sErrMsg);
             E = Get_CF_Comp(DistCoeff.X, X, ref lngErr, ref sErrMsg);
 
-            dblRes = A - E + dblDCDsh;
-            return dblRes;
+            return A - E + dblDCDsh;
 
         }
 

@@ -241,12 +241,12 @@ namespace clEvapDX
             int iCont = -1;
             int iContP = -1;
             double dblDpRef_dist = -1E+35f;
-            double dblDpRef_dist_dummy = -1E+35f;
+            double dblDpRef_dist_net = -1E+35f;
             double dblHLdp = -1E+35f;
             double dblHVdp = -1E+35f;
             double dblMassFlux = -1E+35f;
             double dblL = -1E+35f;
-            double dblmean_ts = 69.0626401325753;
+            double dblROref = 69.0626401325753;
             double dblXX = 0;
             double dblPeV = -1E+35f;
             double dblPdp = -1E+35f;
@@ -281,11 +281,11 @@ namespace clEvapDX
                     {
                         iContP++;
                         dblMeanRO = 1 / (dblXXo / dblROV + (1 - dblXXo) / dblROL);
-                        dblRmean = dblmean_ts / dblMeanRO;
+                        dblRmean = dblROref / dblMeanRO;
                         dblDpRef_dist = clTubes.cDpTubes.Get_DpRef_dist(dblMassFlux, dblL, tRPP.lngCode, dblRmean, ref lngErr, ref sErrMsg);
                         if (lngErr > 0){ return; }
-                        dblDpRef_dist_dummy = dblDpRef_dist - DpSHdist;
-                        dblPx = dblPdp + dblDpRef_dist_dummy;
+                        dblDpRef_dist_net = dblDpRef_dist - DpSHdist;
+                        dblPx = dblPdp + dblDpRef_dist_net;
                         dblHLdp = oPPClc.GetOnePP("HL", -1E+35f, dblPx, 0, 2, ref lngErr, ref sErrMsg);//evaluating at dp +Hev
                         dblHVdp = oPPClc.GetOnePP("HV", -1E+35f, dblPx, 1, 2, ref lngErr, ref sErrMsg);
                         Xstart = (tRPP.Hi - dblHLdp) / (dblHVdp - dblHLdp);
@@ -299,7 +299,7 @@ namespace clEvapDX
                     }
                     dblRmean0 = dblRmean;
                     dblMeanRO = 1 / (Xstart / dblROV + (1 - Xstart) / dblROL);
-                    dblRmean = dblmean_ts / dblMeanRO;
+                    dblRmean = dblROref / dblMeanRO;
                     if ((100 * Math.Abs(dblRmean0 - dblRmean) / dblRmean) < 1)
                     {
                         break;
@@ -314,7 +314,7 @@ namespace clEvapDX
                 tRPP.Pstart = dblPx;
                 tRPP.Tstart = Tstart;
                 tRPP.Xstart = Xstart;
-                Dp[0] = dblDpRef_dist_dummy;
+                Dp[0] = dblDpRef_dist_net;
                 Dp[12] = dblDpRef_dist;
             }
             catch (Exception exc)
