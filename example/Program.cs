@@ -1,5 +1,5 @@
 // How a caller starts the library: reads flIN and flCheckValue from a file, points the property library at the
-// stand-in's fluid files, picks the fluids and runs each job once, printing lngErr, sErrMsg and the main figures.
+// stand-in's fluid files, picks the fluids and runs each public method once, printing lngErr, sErrMsg and the main figures.
 using System;
 using System.Globalization;
 using System.IO;
@@ -21,9 +21,9 @@ foreach (string sLine in File.ReadAllLines(args[0]))
 EvapDXRate oEvap = new EvapDXRate();
 long lngErr = 0;
 string sErrMsg = "";
-void Report(string sJob)
+void Report(string sMethod)
 {
-    Console.WriteLine($"{sJob}: lngErr {lngErr} {sErrMsg}");
+    Console.WriteLine($"{sMethod}: lngErr {lngErr} {sErrMsg}");
     sErrMsg = "";
 }
 void Show(string sName, double dblValue, string sUnit) => Console.WriteLine($"  {sName,-32} {dblValue,12:0.###} {sUnit}");

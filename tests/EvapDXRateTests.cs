@@ -2,7 +2,7 @@ using Xunit;
 
 namespace clEvapDX.Tests
 {
-    /// <summary>The six jobs, through EvapDXRate as a caller uses it</summary>
+    /// <summary>The public methods of EvapDXRate, as a caller uses it</summary>
     public class EvapDXRateTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace clEvapDX.Tests
 {
-    /// <summary>The rules that the jobs rest on, a part at a time</summary>
+    /// <summary>The rules that the public methods rest on, a part at a time</summary>
     public class RuleTests
     {
         private long lngErr;

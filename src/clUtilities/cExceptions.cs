@@ -6,7 +6,7 @@ using CLMeasUnitSystem;
 namespace clUtilities
 {
     /// <summary>
-    /// Messages of the library: errors (W5xxx, they stop the job) and warnings (W0xxx).
+    /// Messages of the library: errors (W5xxx, they stop the calculation) and warnings (W0xxx).
     /// </summary>
     public static class cExceptions
     {
@@ -65,7 +65,7 @@ namespace clUtilities
         };
 
         /// <summary>
-        /// An unexpected exception stops the job
+        /// An unexpected exception stops the calculation
         /// </summary>
         public static void ManageError(string sRoutine, Exception exc, ref long lngErr, ref string sErrMsg)
         {
