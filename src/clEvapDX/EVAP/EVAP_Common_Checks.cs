@@ -186,8 +186,8 @@ namespace clEvapDX
                 {
                     Temp = 20;
                 }
-                dblROv = oPPClc.GetOnePP("DensV", Temp, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
-                dblROl = oPPClc.GetOnePP("DensL", Temp, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
+                dblROv = oPPClc.GetOnePP("DenV", Temp, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
+                dblROl = oPPClc.GetOnePP("DenL", Temp, -1E+35f, 0, 2, ref lngErr, ref sErrMsg);
                 GerrMin = 1.615 * Math.Pow(dbCD1, 2) * Math.Sqrt(dblROv * 9.80665f * Dtube * (dblROl - dblROv));
                 if (iUTube < 1){
                     GerrMin = 0.82 * GerrMin;//New Procedure to determine the right refrigerant velocity for minimum U-TUBE oil amount

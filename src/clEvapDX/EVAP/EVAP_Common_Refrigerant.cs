@@ -247,7 +247,7 @@ namespace clEvapDX
             double dblMassFlux = -1E+35f;
             double dblL = -1E+35f;
             double dblROref = 69.0626401325753;
-            double dblXX = 0;
+            double dblT0 = 0;
             double dblPeV = -1E+35f;
             double dblPdp = -1E+35f;
             double dblPx = -1E+35f;
@@ -266,9 +266,9 @@ namespace clEvapDX
             dblXXo = Xstart;
             try
             {
-                dblPeV = oPPClc.GetOnePP("Psat", dblXX, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
-                double tmp1 = oPPClc.GetOnePP("DenV", -1E+35f, dblPeV, 1, 2, ref lngErr, ref sErrMsg);
-                double tmp2 = oPPClc.GetOnePP("DenL", -1E+35f, dblPeV, 0, 2, ref lngErr, ref sErrMsg);
+                dblPeV = oPPClc.GetOnePP("Psat", dblT0, -1E+35f, 1, 2, ref lngErr, ref sErrMsg);
+                double dblROV0 = oPPClc.GetOnePP("DenV", -1E+35f, dblPeV, 1, 2, ref lngErr, ref sErrMsg);
+                double dblROL0 = oPPClc.GetOnePP("DenL", -1E+35f, dblPeV, 0, 2, ref lngErr, ref sErrMsg);
                 dblL = Ltube / 2;
                 dblROL = oPPClc.GetOnePP("DenL", -1E+35f, dblPdp, 0, 2, ref lngErr, ref sErrMsg);
                 dblROV = oPPClc.GetOnePP("DenV", -1E+35f, dblPdp, 1, 2, ref lngErr, ref sErrMsg);
